@@ -365,6 +365,10 @@ namespace romanDomination {
                 Evaluate();
 
                 while (this.nm == 0) {
+                    if (this.nw < RomanDominationSolution.bestGlobalSolution.nw) {
+                        this.CopyTo(RomanDominationSolution.bestGlobalSolution);
+                    }
+                    this.y[w[nw - 1]]--;
                     this.nw--;
                     this.nm = int.MaxValue;
                     Evaluate();
