@@ -60,8 +60,9 @@ namespace topMetaCore.algorithms.tvns {
 
                 bool shaken = false;
                 if (restricting.Count > 0) {
-                    shaken = candidate.Randomize(k, restricting.ToArray())
-                        || candidate.RandomizeOk(k, restricting.ToArray());
+                    TargetSolution[] restrictingSolutions = restricting.ToArray();
+                    shaken = candidate.Randomize(k, restrictingSolutions)
+                        || candidate.RandomizeOk(k, restrictingSolutions);
                 }
                 if (!shaken) {
                     candidate.Randomize(k);
