@@ -577,22 +577,22 @@ namespace romanDomination {
 
                 fitness = Double.MaxValue;
 
-                int[] twianova = new int[2 * this.problem.NV - working.nw];
+                int[] potentialW = new int[2 * this.problem.NV - working.nw];
 
-                int indextwianova = 0;
+                int npw = 0;
                 for (i = 0; i < this.problem.NV; i++) {
                     if (working.y[i] == 0) {
-                        twianova[indextwianova++] = i;
-                        twianova[indextwianova++] = i;
+                        potentialW[npw++] = i;
+                        potentialW[npw++] = i;
                     } else if (working.y[i] == 1) {
-                        twianova[indextwianova++] = i;
+                        potentialW[npw++] = i;
                     }
                 }
 
                 Utils.Shuffle(working.w, working.nw);
-                Utils.Shuffle(twianova, indextwianova);
+                Utils.Shuffle(potentialW, npw);
 
-                int comparableIndexLength = Math.Min(working.nw, indextwianova);
+                int comparableIndexLength = Math.Min(working.nw, npw);
 
                 for (i = 0; i < comparableIndexLength; i++) {
                     for (int j = 0; j < d.Length; j++) {
@@ -600,7 +600,7 @@ namespace romanDomination {
                     }
 
                     curY = working.w[i]; // curY sam oduzmi
-                    advY = twianova[i];
+                    advY = potentialW[i];
 
                     int yOldPrivremeno = working.y[curY];
                     int yOldHeuristika = yOldPrivremeno - 1;
@@ -638,7 +638,7 @@ namespace romanDomination {
                 }
 
                 if (index != -1) {
-                    working.w[index] = twianova[index];
+                    working.w[index] = potentialW[index];
                     working.FillYValues();
 
                     if (fitness == 0) {
@@ -668,23 +668,23 @@ namespace romanDomination {
             }
 
             RomanDominationSolution working = (RomanDominationSolution)this.Copy();
-            int[] twianova = new int[2 * this.problem.NV - working.nw];
+            int[] potentialW = new int[2 * this.problem.NV - working.nw];
 
             int index = 0;
             for (int i = 0; i < this.problem.NV; i++) {
                 if (working.y[i] == 0) {
-                    twianova[index++] = i;
-                    twianova[index++] = i;
+                    potentialW[index++] = i;
+                    potentialW[index++] = i;
                 } else if (working.y[i] == 1) {
-                    twianova[index++] = i;
+                    potentialW[index++] = i;
                 }
             }
 
             Utils.Shuffle(working.w, working.nw);
-            Utils.Shuffle(twianova, index);
+            Utils.Shuffle(potentialW, index);
 
             for (int i = 0; i < k; i++) {
-                working.w[i] = twianova[i];
+                working.w[i] = potentialW[i];
             }
 
             working.FillYValues();
