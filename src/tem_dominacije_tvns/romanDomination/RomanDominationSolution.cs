@@ -105,16 +105,16 @@ namespace romanDomination {
             for (; i < problem.NV; i++) {
                 if (!dTemp[i]) {
                     // i se ne nalazi u skupu D
-                    bool bNeighboatH = false;
+                    bool bGuardingNeighbor = false;
                     for (j = 0; j < problem.NeighborIndices(i).Count; j++) {
                         u = problem.NeighborIndices(i)[j];
                         if (yTemp[u] == 2) {
-                            bNeighboatH = true;
+                            bGuardingNeighbor = true;
                             break;
                         }
                     }
 
-                    if (!bNeighboatH) {
+                    if (!bGuardingNeighbor) {
                         nm++;
                     } else {
                         dTemp[i] = true;
