@@ -36,7 +36,7 @@ namespace metricDimensionApp {
                     init.RandomInit();
 
                     tm = new TVNS<romanDomination.RomanDominationSolution>(
-                        minimization, maxEvaluation, maxTime, dMax, mMax, mdMax, randomSeed, maxLocalOptima, init, tp); ;
+                        minimization, maxEvaluation, maxTime, dMax, mMax, mdMax, randomSeed, maxLocalOptima, init, tp);
                     break;
                 default:
                     throw new Exception("Unrecognized algorithm " + type);
