@@ -384,13 +384,13 @@ namespace romanDomination {
         /// <param name="y"></param>
         /// <returns></returns>
         private string Encode(int[] y) {
-            StringBuilder encodedW = new StringBuilder();
+            StringBuilder encodedY = new StringBuilder();
 
             for (int i = 0; i < y.Length; i++) {
-                encodedW.Append(y[i] + ",");
+                encodedY.Append(y[i] + ",");
             }
 
-            return encodedW.ToString();
+            return encodedY.ToString();
         }
 
         /// <summary>
